@@ -1,0 +1,5 @@
+using UnityEngine;
+using GalberioLibs;
+
+public class CustomBaseIAP : IAP {
+}
