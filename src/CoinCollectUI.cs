@@ -156,8 +156,7 @@ public class CoinCollectUI : MonoBehaviour
 
         if (this.totalText != null)
         {
-            // After the first tap the total is shown as a plain number, without totalFormat.
-            this.totalText.text = this.coinValue.ToString();
+            this.totalText.text = string.Format(totalFormat, this.coinValue);
         }
     }
 
@@ -170,7 +169,7 @@ public class CoinCollectUI : MonoBehaviour
         this.coinValue = 0;
         if (this.totalText != null)
         {
-            this.totalText.text = this.coinValue.ToString();
+            this.totalText.text = string.Format(totalFormat, this.coinValue);
         }
 
         if (this.coinItem != null)

@@ -58,8 +58,8 @@ public class EveryplayMenuUI : MonoBehaviour
     }
 
     /// <summary>
-    /// When not recording, faceCamButton is left as it was. HandleRecordingStopped restores it only
-    /// while the menu is enabled.
+    /// When not recording, faceCamButton is made interactable and visible again, since
+    /// HandleRecordingStopped restores it only while the menu is enabled.
     /// </summary>
     public void Show(Action callback = null)
     {
@@ -71,6 +71,11 @@ public class EveryplayMenuUI : MonoBehaviour
             if (this.recordImage != null)
             {
                 this.recordImage.sprite = this.recordSprite;
+            }
+            if (this.faceCamButton != null)
+            {
+                this.faceCamButton.interactable = true;
+                this.faceCamButton.gameObject.SetActive(true);
             }
         }
         else

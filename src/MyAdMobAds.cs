@@ -30,9 +30,9 @@ public class MyAdMobBanner : MonoBehaviour
 	public void Init(bool isTest)
     {
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
-			adUnitId = androidUnitID;
-		else if (Application.platform == RuntimePlatform.Android)
 			adUnitId = iosUnitID;
+		else if (Application.platform == RuntimePlatform.Android)
+			adUnitId = androidUnitID;
 		else
 			adUnitId = "unexpected_platform";
 		switch (bannerType)
