@@ -1,0 +1,184 @@
+// Stand-in for Google Mobile Ads (AdMob): a loaded ad is ready; Show raises what a watched-and-closed ad raises;
+// banners remember whether they are shown and print it.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+	public enum AdPosition
+	{
+		Top,
+		Bottom,
+		TopLeft,
+		TopRight,
+		BottomLeft,
+		BottomRight,
+		Center,
+	}
+
+	public class AdSize
+	{
+		public static readonly AdSize Banner = new AdSize(320, 50);
+		public static readonly AdSize MediumRectangle = new AdSize(300, 250);
+		public static readonly AdSize IABBanner = new AdSize(468, 60);
+		public static readonly AdSize Leaderboard = new AdSize(728, 90);
+		public static readonly AdSize SmartBanner = new AdSize(0, 0);
+
+		public int Width;
+		public int Height;
+
+		public AdSize(int width, int height)
+		{
+			Width = width;
+			Height = height;
+		}
+	}
+
+	public class AdRequest
+	{
+		public class Builder
+		{
+			public AdRequest Build()
+			{
+				return new AdRequest();
+			}
+		}
+	}
+
+	public class AdFailedToLoadEventArgs : EventArgs
+	{
+		public string Message;
+	}
+
+	public class Reward : EventArgs
+	{
+		public string Type;
+		public double Amount;
+	}
+
+	public class BannerView
+	{
+		readonly string adUnitId;
+		readonly AdPosition position;
+		bool shown;
+
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+		{
+			this.adUnitId = adUnitId;
+			this.position = position;
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			Show();
+		}
+
+		public void Show()
+		{
+			SetShown(true);
+		}
+
+		public void Hide()
+		{
+			SetShown(false);
+		}
+
+		public void Destroy()
+		{
+			SetShown(false);
+		}
+
+		void SetShown(bool value)
+		{
+			if (shown != value)
+				Console.WriteLine("AdMob banner " + adUnitId + " (" + position + ") " + (value ? "shown" : "hidden"));
+			shown = value;
+		}
+	}
+
+	public class InterstitialAd
+	{
+		bool loaded;
+
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+		public InterstitialAd(string adUnitId)
+		{
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			loaded = true;
+		}
+
+		public bool IsLoaded()
+		{
+			return loaded;
+		}
+
+		public void Show()
+		{
+			if (!loaded)
+				return;
+			loaded = false;
+			if (OnAdOpening != null)
+				OnAdOpening(this, EventArgs.Empty);
+			if (OnAdClosed != null)
+				OnAdClosed(this, EventArgs.Empty);
+		}
+
+		public void Destroy()
+		{
+			loaded = false;
+		}
+	}
+
+	public class RewardBasedVideoAd
+	{
+		static RewardBasedVideoAd instance;
+		bool loaded;
+
+		public static RewardBasedVideoAd Instance
+		{
+			get
+			{
+				if (instance == null)
+					instance = new RewardBasedVideoAd();
+				return instance;
+			}
+		}
+
+		internal static void Reset()
+		{
+			instance = null;
+		}
+
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<Reward> OnAdRewarded;
+		public event EventHandler<EventArgs> OnAdClosed;
+
+		public void LoadAd(AdRequest request, string adUnitId)
+		{
+			loaded = true;
+		}
+
+		public bool IsLoaded()
+		{
+			return loaded;
+		}
+
+		public void Show()
+		{
+			if (!loaded)
+				return;
+			loaded = false;
+			if (OnAdOpening != null)
+				OnAdOpening(this, EventArgs.Empty);
+			if (OnAdRewarded != null)
+				OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+			if (OnAdClosed != null)
+				OnAdClosed(this, EventArgs.Empty);
+		}
+	}
+}
