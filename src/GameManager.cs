@@ -857,6 +857,8 @@ public class GameManager : MonoBehaviour
 
         if(this.isNoADs) {
             OpenStage(stageIndex);
+            if(callback != null) callback();
+            if(OpenStageCallback != null) OpenStageCallback(stageIndex + 1);
         } else {
             
             PauseSound();
