@@ -162,6 +162,15 @@ namespace UnityEngine
 
         internal static void Clear() { store = new Store(); }
 
+        internal static SortedDictionary<string, object> All()
+        {
+            var all = new SortedDictionary<string, object>(StringComparer.Ordinal);
+            foreach (var e in Data.ints) all[e.Key] = e.Value;
+            foreach (var e in Data.floats) all[e.Key] = e.Value;
+            foreach (var e in Data.strings) all[e.Key] = e.Value;
+            return all;
+        }
+
         static void Remove(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
 
         public static int GetInt(string key, int defaultValue = 0) { return Data.ints.TryGetValue(key, out int v) ? v : defaultValue; }

@@ -33,6 +33,9 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        // Every PlayerPrefs key with its value, sorted by key.
+        public static SortedDictionary<string, object> PlayerPrefsEntries() { return PlayerPrefs.All(); }
+
         public static void Reset()
         {
             for (int pass = 0; pass < 5 && Engine.objects.Count > 0; pass++)

@@ -84,6 +84,7 @@ namespace UnityEngine.UI
     {
         public Texture texture;
         public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
+        public override void SetNativeSize() { if (texture != null) rectTransform.sizeDelta = new Vector2(texture.width, texture.height); }
     }
 
     [Serializable]
