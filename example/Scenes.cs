@@ -365,7 +365,8 @@ public static class Scenes
         cam.tag = "MainCamera";
         var fit = cam.AddComponent<CameraSetting>();
         fit.ratioType = CameraSetting.RatioType.Cut;
-        GameObject scissor = fit.m_objBackScissor = Make("BackScissor", null, false, typeof(Camera), typeof(Image));
+        // The side camera is a prefab: active itself, under an inactive holder so that only its clones are in the scene.
+        GameObject scissor = fit.m_objBackScissor = Make("BackScissor", Make("Prefabs", null, false), true, typeof(Camera), typeof(Image));
         var side = scissor.AddComponent<CameraSide>();
         side.target = scissor.GetComponent<Camera>();
         side.pattern = scissor.GetComponent<Image>();

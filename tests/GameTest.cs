@@ -8,6 +8,7 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
+    static readonly TextWriter error = Console.Error;
     readonly string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 
     protected GameTest()
@@ -31,6 +32,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        Console.SetError(error);
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
     }
 }
