@@ -1252,6 +1252,8 @@ public class GameManager : MonoBehaviour
             currentAnimal = load.currentAnimal;
             currentStage = load.currentStage;
             MD5Value.Instance.SetInt("gold", load.currentCoin);
+            PlayerPrefs.SetInt("My Golds", load.currentCoin);
+            PlayerPrefs.SetInt("Current Animal", currentAnimal);
 
             foreach(AnimalData animal in animalData) {
                 if(load.animals.ContainsKey(animal.name)) {
