@@ -145,8 +145,9 @@ public class ServiceTests : GameTest
         Assert.Contains("ModalQuestion \"Save your progress to the cloud?\"", Run("click SaveButton", "show"));
         Run("click ModalButton2");
         string cloud = Environment.GetEnvironmentVariable("PLAY_GAMES_DATA");
-        Assert.Contains("\"currentCoin\":700", File.ReadAllText(Path.Combine(cloud, "follow_way_saved.sav")));
-        Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(cloud, "follow_way_saved.png")), 1, 3));
+        string save = Directory.GetFiles(cloud, "*.sav").Single();
+        Assert.Contains("\"currentCoin\":700", File.ReadAllText(save));
+        Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(Path.ChangeExtension(save, "png")), 1, 3));
 
         GameManager gm = GameManager.Instance;
         Run("call GameManager.ResetStage", "call GameManager.ResetAnimal");
