@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
 
-        public int GetInstanceID() { return id; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object other)
         {
@@ -36,49 +35,19 @@ namespace UnityEngine
 
         internal Object Clone() { var o = (Object)MemberwiseClone(); o.destroyed = false; o.destroying = false; return o; }
 
-        public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-        public static void DestroyObject(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { Engine.DestroyNow(obj); }
+        public static void Destroy(Object obj) { Engine.Destroy(obj); }
+        public static void DestroyObject(Object obj) { Engine.Destroy(obj); }
+        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.keep = true;
         }
 
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, parent, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Engine.Instantiate(original, null, null);
-            Transform t = o is GameObject g ? g.transform : (o as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Instantiate(original, parent, null); }
+        public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var list = new List<Object>();
-            foreach (GameObject go in Engine.Hierarchy())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) list.Add(go);
-                foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
-            }
-            return list.ToArray();
-        }
+        public static T FindObjectOfType<T>() where T : Object { return Engine.Live<T>().FirstOrDefault(); }
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -87,27 +56,22 @@ namespace UnityEngine
         bool m_Active = true;
 
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            transform = Array.Exists(components, t => typeof(RectTransform).IsAssignableFrom(t) || typeof(EventSystems.UIBehaviour).IsAssignableFrom(t)) ? new RectTransform() : new Transform();
-            transform.gameObject = this;
+            transform = new Transform { gameObject = this };
             this.components.Add(transform);
             Engine.objects.Add(this);
             foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get; internal set; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_Active; } }
         public bool activeInHierarchy
         {
             get { return m_Active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -123,10 +87,9 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
-            if (type == typeof(Transform)) return transform;
-            if (typeof(RectTransform).IsAssignableFrom(type) || typeof(EventSystems.UIBehaviour).IsAssignableFrom(type))
-                UpgradeTransform();
-            if (type == typeof(RectTransform)) return transform;
+            bool rect = type == typeof(RectTransform);
+            if (rect || typeof(EventSystems.UIBehaviour).IsAssignableFrom(type)) UpgradeTransform();
+            if (rect) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
@@ -159,11 +122,6 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -176,40 +134,11 @@ namespace UnityEngine
             list.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, inactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null && !c.Equals(null)) return c;
-            }
-            return default(T);
-        }
 
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.Hierarchy())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (name.Contains("/"))
-                {
-                    if (go.transform.parent != null) continue;
-                    string path = name.TrimStart('/');
-                    int i = path.IndexOf('/');
-                    if (i < 0 ? go.name == path : go.name == path.Substring(0, i))
-                    {
-                        Transform t = i < 0 ? go.transform : go.transform.Find(path.Substring(i + 1));
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                }
-                else if (go.name == name) return go;
-            }
-            return null;
-        }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public static GameObject Find(string name) { return Engine.Hierarchy().Find(go => go.activeInHierarchy && go.name == name); }
+        public void SendMessage(string methodName, object value)
         {
             bool found = false;
             if (activeInHierarchy)
@@ -223,10 +152,8 @@ namespace UnityEngine
                     }
                 }
             }
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
     }
 
     public class Component : Object
@@ -235,17 +162,10 @@ namespace UnityEngine
         public Transform transform { get { return gameObject?.transform; } }
         public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
 
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
     }
 
@@ -273,11 +193,8 @@ namespace UnityEngine
     {
         public static void print(object message) { Debug.Log(message); }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.invokes.ForEach(i => { if (i.target == this) i.cancelled = true; }); }
+        public void Invoke(string methodName, float time) { Engine.invokes.Add(new InvokeEntry { target = this, method = methodName, due = Engine.time + time, minFrame = Engine.frame + 1 }); }
         public void CancelInvoke(string methodName) { Engine.invokes.ForEach(i => { if (i.target == this && i.method == methodName) i.cancelled = true; }); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.target == this && i.method == methodName && !i.cancelled); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName, object value = null)
@@ -288,14 +205,9 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, r as IEnumerator, methodName);
         }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.owner == this && c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(c => c.owner == this); }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -307,41 +219,34 @@ namespace UnityEngine
         internal readonly List<Coroutine> waiters = new List<Coroutine>();
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForEndOfFrame { }
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal string scene;
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
+        public Vector3 localScale = new Vector3(1, 1, 1);
 
         internal void CopyFrom(Transform o)
         {
             m_Parent = o.m_Parent; children = o.children;
-            localPosition = o.localPosition; localRotation = o.localRotation; localScale = o.localScale;
+            localPosition = o.localPosition; localScale = o.localScale;
         }
 
-        public Transform parent { get { return m_Parent; } set { SetParent(value); } }
-        public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+        public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == m_Parent) return;
@@ -356,19 +261,6 @@ namespace UnityEngine
             if (was != now) { if (now) Engine.Activate(go); else Engine.Deactivate(go); }
         }
 
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
-        }
-
         public Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
         public Vector3 position
         {
@@ -380,33 +272,16 @@ namespace UnityEngine
                 localPosition = new Vector3(s.x != 0 ? d.x / s.x : 0, s.y != 0 ? d.y / s.y : 0, s.z != 0 ? d.z / s.z : 0);
             }
         }
-        public Quaternion rotation
-        {
-            get { return m_Parent == null ? localRotation : m_Parent.rotation * localRotation; }
-            set { localRotation = m_Parent == null ? value : Quaternion.Euler(value.eulerAngles - m_Parent.rotation.eulerAngles); }
-        }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
     }
 
     public sealed class RectTransform : Transform
     {
-        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
         public Vector2 sizeDelta = new Vector2(100f, 100f);
         public Vector2 anchoredPosition { get { return new Vector2(localPosition.x, localPosition.y); } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
     }
 
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type t, Type t2) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed class ExecuteInEditMode : Attribute { }
 
     internal sealed class InvokeEntry
     {
@@ -414,7 +289,6 @@ namespace UnityEngine
         internal string method;
         internal double due;
         internal int minFrame;
-        internal float repeat;
         internal bool cancelled;
     }
 
@@ -424,7 +298,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
+        internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly HashSet<KeyCode> keysPressed = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
@@ -467,7 +341,14 @@ namespace UnityEngine
             return null;
         }
 
-        internal static void Walk(GameObject go, List<GameObject> list)
+        internal static void Broadcast(string message, object arg = null)
+        {
+            foreach (GameObject go in Hierarchy())
+                foreach (Component c in go.components.ToArray())
+                    if (c is MonoBehaviour && !c.destroyed) Send(c, message, arg);
+        }
+
+        static void Walk(GameObject go, List<GameObject> list)
         {
             list.Add(go);
             foreach (Transform c in go.transform.children) Walk(c.gameObject, list);
@@ -512,11 +393,11 @@ namespace UnityEngine
                 if (t.gameObject.activeSelf) Deactivate(t.gameObject);
         }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             if (obj is null || obj.destroyed) return;
-            if (t <= 0f && !inFrame) DestroyNow(obj);
-            else destroyQueue.Add(new KeyValuePair<Object, double>(obj, time + t));
+            if (!inFrame) DestroyNow(obj);
+            else destroyQueue.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -557,7 +438,7 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        internal static Object Instantiate(Object original, Transform parent, object unused)
+        internal static Object Instantiate(Object original)
         {
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -570,7 +451,6 @@ namespace UnityEngine
                 copy = CloneTree(src, map);
                 copy.name = src.name + "(Clone)";
                 foreach (Object o in map.Values) if (o is Component c) Remap(c, map);
-                if (parent != null) copy.transform.SetParent(parent, false);
             }
             finally { building--; }
             if (copy.activeInHierarchy) Activate(copy);
@@ -579,16 +459,14 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name) { tag = src.tag };
             if (!src.activeSelf) go.SetActive(false);
             if (src.transform is RectTransform srt)
             {
                 go.UpgradeTransform();
-                var rt = (RectTransform)go.transform;
-                rt.sizeDelta = srt.sizeDelta; rt.anchorMin = srt.anchorMin; rt.anchorMax = srt.anchorMax; rt.pivot = srt.pivot;
+                ((RectTransform)go.transform).sizeDelta = srt.sizeDelta;
             }
             go.transform.localPosition = src.transform.localPosition;
-            go.transform.localRotation = src.transform.localRotation;
             go.transform.localScale = src.transform.localScale;
             map[src] = go;
             map[src.transform] = go.transform;
@@ -622,11 +500,6 @@ namespace UnityEngine
                     }
                 }
             }
-        }
-
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
-        {
-            invokes.Add(new InvokeEntry { target = target, method = method, due = time + delay, minFrame = frame + 1, repeat = repeat });
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
@@ -670,12 +543,6 @@ namespace UnityEngine
             if (y is WaitForSeconds ws) c.readyTime = time + ws.seconds;
             else if (y is WaitForEndOfFrame) { c.eof = true; c.readyFrame = inFrame && !endOfFrame ? frame : frame + 1; }
             else if (y is Coroutine other && !other.done) other.waiters.Add(c);
-            else if (y is IEnumerator nested)
-            {
-                Coroutine inner = StartCoroutine(c.owner, nested, null);
-                c.wait = inner;
-                if (inner != null && !inner.done) inner.waiters.Add(c);
-            }
         }
 
         static bool Ready(Coroutine c)
@@ -690,12 +557,13 @@ namespace UnityEngine
             }
         }
 
-        static List<Behaviour> Behaviours()
+        // The components of type T on the active objects, in hierarchy order.
+        internal static List<T> Live<T>()
         {
-            var list = new List<Behaviour>();
+            var list = new List<T>();
             foreach (GameObject go in Hierarchy())
                 if (go.activeInHierarchy)
-                    foreach (Component c in go.components) if (c is MonoBehaviour b) list.Add(b);
+                    foreach (Component c in go.components) if (c is T t && !c.destroyed) list.Add(t);
             return list;
         }
 
@@ -705,7 +573,7 @@ namespace UnityEngine
             endOfFrame = false;
             frame++;
             time += Time.deltaTime;
-            realtime += Time.unscaledDeltaTime;
+            realtime += Time.Step;
             keysDown.Clear();
             keysDown.UnionWith(keysPressed);
             keysPressed.Clear();
@@ -713,7 +581,7 @@ namespace UnityEngine
             {
                 foreach (AsyncOperation op in loads.ToArray()) { loads.Remove(op); LoadNow(op); }
 
-                foreach (Behaviour b in Behaviours())
+                foreach (MonoBehaviour b in Live<MonoBehaviour>())
                 {
                     if (!b.destroyed && b.enabled && b.awoken && !b.started && b.gameObject.activeInHierarchy)
                     {
@@ -721,18 +589,16 @@ namespace UnityEngine
                         Send(b, "Start");
                     }
                 }
-                foreach (string message in new[] { "Update", "LateUpdate" })
-                    foreach (Behaviour b in Behaviours())
-                        if (!b.destroyed && b.enabled && b.started && b.gameObject.activeInHierarchy)
-                            Send(b, message);
+                foreach (MonoBehaviour b in Live<MonoBehaviour>())
+                    if (!b.destroyed && b.enabled && b.started && b.gameObject.activeInHierarchy)
+                        Send(b, "Update");
 
                 var due = invokes.FindAll(i => !i.cancelled && frame >= i.minFrame && time >= i.due - 1e-6);
                 foreach (InvokeEntry i in due.OrderBy(e => e.due).ToList())
                 {
                     if (i.cancelled) continue;
-                    if (i.target.destroyed) { i.cancelled = true; continue; }
-                    if (i.repeat > 0f) { i.due += i.repeat; i.minFrame = frame + 1; }
-                    else i.cancelled = true;
+                    i.cancelled = true;
+                    if (i.target.destroyed) continue;
                     MethodInfo m = FindMethod(i.target.GetType(), i.method);
                     if (m == null) Debug.LogError("Trying to Invoke method: " + i.target.GetType().Name + "." + i.method + " couldn't be called.");
                     else Send(i.target, i.method);
@@ -744,12 +610,7 @@ namespace UnityEngine
                 foreach (Coroutine c in coroutines.ToArray())
                     if (!c.done && c.eof && frame >= c.readyFrame) Step(c);
 
-                foreach (var pair in destroyQueue.ToArray())
-                {
-                    if (pair.Value > time + 1e-6) continue;
-                    destroyQueue.Remove(pair);
-                    DestroyNow(pair.Key);
-                }
+                foreach (Object o in destroyQueue.ToArray()) { destroyQueue.Remove(o); DestroyNow(o); }
             }
             finally
             {
@@ -768,7 +629,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.parent == null && !go.keep) DestroyNow(go);
-            destroyQueue.RemoveAll(p => p.Key.destroyed);
+            destroyQueue.RemoveAll(o => o.destroyed);
             Application.loadedLevelName = op.scene;
             building++;
             try { build(); }

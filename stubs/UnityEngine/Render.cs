@@ -1,19 +1,18 @@
 // Stand-in for the Unity engine: cameras, textures that hold pixels (with a real PNG encoder), renderers, assets, audio.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture : Object
     {
         internal int w, h;
         internal Color32[] pixels;
-        public virtual int width { get { return w; } set { w = value; } }
-        public virtual int height { get { return h; } set { h = value; } }
+        public int width { get { return w; } }
+        public int height { get { return h; } }
 
         internal void Allocate(int width, int height)
         {
@@ -25,7 +24,7 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public TextureFormat format { get; private set; }
+        readonly TextureFormat format;
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
@@ -33,13 +32,10 @@ namespace UnityEngine
             Allocate(width, height);
         }
 
-        public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < w && y < h ? pixels[y * w + x] : new Color32(); }
-        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color; }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
 
         // Copies a block of the active render texture (a black screen when none) to (destX, destY); y counts up from the bottom.
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
+        public void ReadPixels(Rect source, int destX, int destY)
         {
             Texture src = RenderTexture.active;
             if (src == null)
@@ -118,13 +114,7 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         public static RenderTexture active;
-        public int depth;
-        public RenderTexture(int width, int height, int depth)
-        {
-            this.depth = depth;
-            Allocate(width, height);
-        }
-        public void Release() { }
+        public RenderTexture(int width, int height, int depth) { Allocate(width, height); }
     }
 
     public class Camera : Behaviour
@@ -133,18 +123,9 @@ namespace UnityEngine
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public RenderTexture targetTexture;
-        public float depth;
 
-        static List<Camera> Enabled()
-        {
-            var list = new List<Camera>();
-            foreach (GameObject go in Engine.Hierarchy())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components) if (c is Camera cam && cam.enabled) list.Add(cam);
-            return list;
-        }
-        public static Camera main { get { return Enabled().Find(c => c.gameObject.tag == "MainCamera"); } }
-        public static Camera[] allCameras { get { return Enabled().ToArray(); } }
+        public static Camera main { get { return Engine.Live<Camera>().Find(c => c.enabled && c.tag == "MainCamera"); } }
+        public static Camera[] allCameras { get { return Engine.Live<Camera>().FindAll(c => c.enabled).ToArray(); } }
 
         public void Render() { if (targetTexture != null) targetTexture.Fill(backgroundColor); }
     }
@@ -152,31 +133,16 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
-        public Material() { }
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material m_Material;
-        public Material sharedMaterial;
-        public Material material
-        {
-            get { if (m_Material == null) m_Material = sharedMaterial != null ? new Material(sharedMaterial) : new Material(); return m_Material; }
-            set { m_Material = value; }
-        }
+        public Material material { get { return m_Material ?? (m_Material = new Material()); } }
     }
-
-    public class MeshRenderer : Renderer { }
 
     public class Mesh : Object { }
-    public class MeshFilter : Component
-    {
-        public Mesh mesh;
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
-    }
+    public class MeshFilter : Component { public Mesh mesh; }
 
     public class Sprite : Object { }
 
@@ -184,11 +150,8 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        readonly string m_Text;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { m_Text = text; }
-        public string text { get { return m_Text; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_Text); } }
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; }
     }
 
     public class Collision { }
@@ -204,7 +167,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop, mute;
+        public bool loop;
         bool playing;
         public bool isPlaying { get { return playing && enabled && gameObject.activeInHierarchy; } }
         public void Play() { playing = true; }

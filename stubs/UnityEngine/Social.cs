@@ -4,13 +4,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
-    {
-        string userName { get; }
-        string id { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
         bool authenticated { get; }
@@ -18,9 +12,7 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IAchievement
     {
-        string id { get; }
         double percentCompleted { get; set; }
-        bool completed { get; }
         void ReportProgress(Action<bool> callback);
     }
 
@@ -38,8 +30,6 @@ namespace UnityEngine.SocialPlatforms
     {
         sealed class User : ILocalUser
         {
-            public string userName { get { return "Local User"; } }
-            public string id { get { return "0"; } }
             public bool authenticated { get { return false; } }
             public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
         }

@@ -22,12 +22,7 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) { Engine.keysPressed.Add(key); }
 
-        public static void Pause(bool paused)
-        {
-            foreach (GameObject go in Engine.Hierarchy())
-                foreach (Component c in go.components.ToArray())
-                    if (c is MonoBehaviour && !c.destroyed) Engine.Send(c, "OnApplicationPause", paused);
-        }
+        public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
 
         public static List<GameObject> LiveObjects() { return Engine.Hierarchy(); }
 
@@ -60,7 +55,7 @@ namespace UnityEngine
             RenderTexture.active = null;
             AudioListener.volume = 1f;
             QuitRequested = false;
-            Random.InitState(Random.Seed);
+            Random.rng = new System.Random(Random.Seed);
         }
     }
 }

@@ -7,10 +7,7 @@ public static class Everyplay
 {
 	public enum FaceCamPreviewOrigin
 	{
-		TopLeft,
-		TopRight,
-		BottomLeft,
-		BottomRight,
+		BottomLeft = 2,
 	}
 
 	static bool recording;

@@ -31,35 +31,11 @@ public static class GoogleIABManager
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
-	internal static void BillingSupported()
-	{
-		if (billingSupportedEvent != null)
-			billingSupportedEvent();
-	}
-
-	internal static void QueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
-	{
-		if (queryInventorySucceededEvent != null)
-			queryInventorySucceededEvent(purchases, skus);
-	}
-
-	internal static void PurchaseFailed(string error, int response)
-	{
-		if (purchaseFailedEvent != null)
-			purchaseFailedEvent(error, response);
-	}
-
-	internal static void ConsumeSucceeded(GooglePurchase purchase)
-	{
-		if (consumePurchaseSucceededEvent != null)
-			consumePurchaseSucceededEvent(purchase);
-	}
-
-	internal static void ConsumeFailed(string error)
-	{
-		if (consumePurchaseFailedEvent != null)
-			consumePurchaseFailedEvent(error);
-	}
+	internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
+	internal static void QueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }
+	internal static void PurchaseFailed(string error, int response) { purchaseFailedEvent?.Invoke(error, response); }
+	internal static void ConsumeSucceeded(GooglePurchase purchase) { consumePurchaseSucceededEvent?.Invoke(purchase); }
+	internal static void ConsumeFailed(string error) { consumePurchaseFailedEvent?.Invoke(error); }
 
 	internal static void Reset()
 	{

@@ -7,30 +7,12 @@ namespace GoogleMobileAds.Api
 	public enum AdPosition
 	{
 		Top,
-		Bottom,
-		TopLeft,
-		TopRight,
-		BottomLeft,
-		BottomRight,
-		Center,
 	}
 
 	public class AdSize
 	{
-		public static readonly AdSize Banner = new AdSize(320, 50);
-		public static readonly AdSize MediumRectangle = new AdSize(300, 250);
-		public static readonly AdSize IABBanner = new AdSize(468, 60);
-		public static readonly AdSize Leaderboard = new AdSize(728, 90);
-		public static readonly AdSize SmartBanner = new AdSize(0, 0);
-
-		public int Width;
-		public int Height;
-
-		public AdSize(int width, int height)
-		{
-			Width = width;
-			Height = height;
-		}
+		public static readonly AdSize Banner = new AdSize(), MediumRectangle = new AdSize(), IABBanner = new AdSize(),
+			Leaderboard = new AdSize(), SmartBanner = new AdSize();
 	}
 
 	public class AdRequest
@@ -46,13 +28,10 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message;
 	}
 
 	public class Reward : EventArgs
 	{
-		public string Type;
-		public double Amount;
 	}
 
 	public class BannerView
@@ -176,7 +155,7 @@ namespace GoogleMobileAds.Api
 			if (OnAdOpening != null)
 				OnAdOpening(this, EventArgs.Empty);
 			if (OnAdRewarded != null)
-				OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+				OnAdRewarded(this, new Reward());
 			if (OnAdClosed != null)
 				OnAdClosed(this, EventArgs.Empty);
 		}

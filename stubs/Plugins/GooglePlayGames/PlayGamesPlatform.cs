@@ -90,7 +90,7 @@ namespace GooglePlayGames
 			double progress;
 			if (!PlayGamesAccount.Load().Achievements.TryGetValue(id, out progress))
 				return null;
-			return new Achievement { Id = id, IsUnlocked = progress >= 100, IsRevealed = progress < 100 };
+			return new Achievement { IsUnlocked = progress >= 100, IsRevealed = progress < 100 };
 		}
 
 		public void LoadAchievements(Action<IAchievement[]> callback)
@@ -134,8 +134,6 @@ namespace GooglePlayGames
 	class PlayGamesLocalUser : ILocalUser
 	{
 		public bool authenticated { get; set; }
-		public string userName { get { return "Local Player"; } }
-		public string id { get { return "local"; } }
 
 		public void Authenticate(Action<bool> callback)
 		{
@@ -147,9 +145,8 @@ namespace GooglePlayGames
 
 	class PlayGamesAchievement : IAchievement
 	{
-		public string id { get; set; }
+		public string id;
 		public double percentCompleted { get; set; }
-		public bool completed { get { return percentCompleted >= 100; } }
 
 		public void ReportProgress(Action<bool> callback)
 		{
@@ -192,7 +189,6 @@ namespace GooglePlayGames.BasicApi
 {
 	public class Achievement
 	{
-		public string Id { get; set; }
 		public bool IsUnlocked { get; set; }
 		public bool IsRevealed { get; set; }
 	}

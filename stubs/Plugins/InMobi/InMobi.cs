@@ -6,15 +6,11 @@ namespace GalberioInMobi
 {
 	public enum InMobiLogLevel
 	{
-		NONE,
-		DEBUG,
-		VERBOSE,
+		DEBUG = 1,
 	}
 
 	public enum IMErrorCode
 	{
-		INTERNAL_ERROR,
-		NO_FILL,
 	}
 
 	public static class InMobiAndroidManager
