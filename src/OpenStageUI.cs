@@ -48,9 +48,7 @@ public class OpenStageUI : MonoBehaviour
         if (GameManager.Instance.GetStageData(this.stage).isOpen())
             return;
 
-        // Without ads the stage opens at once and the callback is not run, so refresh here too.
         GameManager.Instance.OpenStage(this.stage, this.Refresh);
-        this.Refresh();
     }
 
     public void Close()
