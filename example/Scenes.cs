@@ -115,7 +115,7 @@ public static class Scenes
         var gm = Add<GameManager>("GameManager", null);
         gm.stageData = new List<StageData>();
         for (int i = 1; i <= 3; i++)
-            gm.stageData.Add(new StageData { name = "Stage" + i, levelCount = 10 });
+            gm.stageData.Add(new StageData { name = "Stage" + i, levelCount = 20 });
         gm.animalData = new List<AnimalData> {
             new AnimalData { name = "Cat", nameCode = "animal_cat", icon = Spr("icon_cat") },
             new AnimalData { name = "Dog", nameCode = "animal_dog", icon = Spr("icon_dog"), iapSKU = Sku("com.example.cuterun3d.dog") },
@@ -288,9 +288,9 @@ public static class Scenes
 
         var level = tm.levelUI = Add<StageLevelSelectUI>("LevelPopup", ui, false);
         level.titleText = Txt("LevelTitleText", level.gameObject, "");
-        level.levelButtons = new Button[10];
-        level.levelTexts = new Text[10];
-        for (int i = 0; i < 10; i++)
+        level.levelButtons = new Button[20];
+        level.levelTexts = new Text[20];
+        for (int i = 0; i < 20; i++)
         {
             int index = i;
             level.levelButtons[i] = Btn("Level" + (i + 1) + "Button", level.gameObject, () => level.SelectLevel(index));

@@ -66,9 +66,9 @@ public class CouponResultUI : MonoBehaviour
                                 this.itemUI[i].icon.sprite = GameManager.Instance.GetAnimalData(this.info.items[i].rewardValue).icon;
                             }
 
-                            // Counts of 1 or less are left blank, so a single item shows only its
-                            // icon.
-                            if (this.info.items[i].rewardValue > 1)
+                            // Only coins show a count, and a count of 1 is left blank, so an animal
+                            // or a single coin shows only its icon.
+                            if (this.info.items[i].rewardItem == ItemType.Coin && this.info.items[i].rewardValue > 1)
                             {
                                 if (!String.IsNullOrEmpty(valueFormat))
                                 {

@@ -88,6 +88,7 @@ public class GameManager : MonoBehaviour
         // Game Init
         if(instance == null) {
             instance = this;
+            isTV = Util.DetectAndroidTV();
             LoadData();
         } else if (instance != this) {
 			Destroy(this.gameObject);
@@ -107,7 +108,6 @@ public class GameManager : MonoBehaviour
     
     void Start()
 	{
-		isTV = Util.DetectAndroidTV();
 		Debug.Log("Is TV : " + isTV);
 
         if(this.audioSource == null) {

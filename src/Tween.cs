@@ -187,6 +187,7 @@ public class Tween : MonoBehaviour
 
     public void TweenStart()
     {
+        lastRealTime = Time.realtimeSinceStartup;
         isUpdate = true;
     }
 
@@ -210,6 +211,7 @@ public class Tween : MonoBehaviour
 
             percentage = 0;
             runningTime = 0;
+            lastRealTime = Time.realtimeSinceStartup;
 
             Apply();
 
@@ -223,6 +225,7 @@ public class Tween : MonoBehaviour
     {
         isReverse = true;
         runningTime = 0;
+        lastRealTime = Time.realtimeSinceStartup;
 
         Apply();
 

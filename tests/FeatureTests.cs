@@ -122,6 +122,12 @@ public class FeatureTests : GameTest
         Run("wait 0.1");
         bumper.OnCollisionEnter(new Collision());
         Assert.Equal(1f, green(0));
+        var real = new GameObject("RealTween", typeof(Image)).AddComponent<ColorChanger>();
+        real.endColor = Color.red;
+        real.isRealTime = true;
+        Time.timeScale = 0f;
+        Run("wait 0.5");
+        Assert.InRange(real.GetComponent<Image>().color.g, 0.45f, 0.55f);
     }
 
     [Fact]

@@ -114,16 +114,16 @@ public class ServiceTests : GameTest
     {
         Boot();
         Assert.True(Social.localUser.authenticated);
-        GameManager.Instance.SetStageData(0, 10, 3);
-        GameManager.Instance.SetStageData(1, 5, 1);
+        GameManager.Instance.SetStageData(0, 20, 3);
+        GameManager.Instance.SetStageData(1, 10, 1);
         string ui = Run("click LeaderboardButton", "click AchievementButton");
-        Assert.Contains("CgkI_LHy5dwEEAIQDw: 75", ui);
+        Assert.Contains("CgkI_LHy5dwEEAIQDw: 150", ui);
         Assert.Contains("CgkI_LHy5dwEEAIQAQ: unlocked", ui);
         Assert.Contains("CgkI_LHy5dwEEAIQAg: 50%", ui);
 
         Program.ResetWorld();
         Boot();
-        Assert.Equal(10, PlayerPrefs.GetInt("Stage Stage1 Level"));
+        Assert.Equal(20, PlayerPrefs.GetInt("Stage Stage1 Level"));
         Assert.Contains("PlayButton [btn_unlock] button", Run("click Stage2Button", "show"));
         Run("call GameManager.GooglePlayLogout");
         Assert.False(Social.localUser.authenticated);
@@ -135,8 +135,8 @@ public class ServiceTests : GameTest
     public void CloudSaveStoresProgressWithCoverAndLoadPutsItBack()
     {
         PlayerPrefs.SetInt("My Golds", 700);
-        PlayerPrefs.SetInt("Stage Stage1 Level", 10);
-        PlayerPrefs.SetString("Stage Stage1 Status", "3,3,3,3,3,3,3,3,3,2");
+        PlayerPrefs.SetInt("Stage Stage1 Level", 20);
+        PlayerPrefs.SetString("Stage Stage1 Status", "3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,2");
         PlayerPrefs.SetInt("Stage Stage1 Reward", 2);
         PlayerPrefs.SetInt("Stage Stage2 Level", 4);
         PlayerPrefs.SetInt("Animal Rabbit", 1);
@@ -162,8 +162,8 @@ public class ServiceTests : GameTest
         Assert.Equal(700, PlayerPrefs.GetInt("My Golds"));
         Assert.Equal(2, PlayerPrefs.GetInt("Current Animal"));
         Assert.Equal(1, PlayerPrefs.GetInt("Animal Rabbit"));
-        Assert.Equal(10, PlayerPrefs.GetInt("Stage Stage1 Level"));
-        Assert.Equal("3,3,3,3,3,3,3,3,3,2", PlayerPrefs.GetString("Stage Stage1 Status"));
+        Assert.Equal(20, PlayerPrefs.GetInt("Stage Stage1 Level"));
+        Assert.Equal("3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,2", PlayerPrefs.GetString("Stage Stage1 Status"));
         Assert.Equal(2, PlayerPrefs.GetInt("Stage Stage1 Reward"));
         Assert.Equal(4, PlayerPrefs.GetInt("Stage Stage2 Level"));
     }

@@ -35,6 +35,11 @@ public class TitlePopupTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("Hidden Stage", -1));
         Assert.Contains("QuestText \"Clear level " + (PlayerPrefs.GetInt("Hidden Level") + 1) + " of stage 1\"", shown);
         Assert.DoesNotContain("TimeRefreshPopup", shown);
+        for (int i = 0; i < 50; i++)
+        {
+            GameManager.Instance.UpdateHiddenStage(0, false);
+            Assert.InRange(PlayerPrefs.GetInt("Hidden Level"), 0, GameManager.Instance.stageData[0].levelCount - 1);
+        }
 
         collect.ShowCollect();
         collect.coinItem[0].coinValue = 1000;
@@ -57,7 +62,9 @@ public class TitlePopupTests : GameTest
         shown = Run("type CouponInput GOLD1000", "show");
         Assert.Contains("CouponResultText \"This coupon was already used.\"", shown);
         Assert.DoesNotContain("CouponItem1", shown);
-        Run("click CouponOkButton", "type CouponInput RABBIT", "click CouponOkButton");
+        shown = Run("click CouponOkButton", "type CouponInput RABBIT", "show");
+        Assert.Contains("CouponItem1Icon [icon_rabbit]\n      CouponItem1Count \"\"", shown.Replace("\r", ""));
+        Run("click CouponOkButton");
         Assert.Equal(1000, Coins());
         Assert.Equal(1, PlayerPrefs.GetInt("Animal Rabbit"));
         Assert.Equal("GOLD1000,RABBIT,", PlayerPrefs.GetString("UsedCoupon"));

@@ -10,7 +10,7 @@ public class TitleTests : GameTest
     public void BootLoadsSavedDataInitsBillingAndShowsStoredCoinsOnTitle()
     {
         PlayerPrefs.SetString("My Coins", "1234");
-        PlayerPrefs.SetInt("Stage Stage1 Level", 10);
+        PlayerPrefs.SetInt("Stage Stage1 Level", 20);
         PlayerPrefs.SetInt("Stage Stage2 Level", 1);
         PlayerPrefs.SetString("Stage Stage2 Status", "3");
         PlayerPrefs.SetInt("Current Stage", 1);

@@ -133,7 +133,6 @@ namespace GoogleMobileAds.Api
 			instance = null;
 		}
 
-		public event EventHandler<EventArgs> OnAdOpening;
 		public event EventHandler<Reward> OnAdRewarded;
 		public event EventHandler<EventArgs> OnAdClosed;
 
@@ -152,8 +151,6 @@ namespace GoogleMobileAds.Api
 			if (!loaded)
 				return;
 			loaded = false;
-			if (OnAdOpening != null)
-				OnAdOpening(this, EventArgs.Empty);
 			if (OnAdRewarded != null)
 				OnAdRewarded(this, new Reward());
 			if (OnAdClosed != null)
