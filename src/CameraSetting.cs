@@ -62,7 +62,7 @@ public class CameraSetting : MonoBehaviour {
             {
                 //레프트 사이드
                 GameObject newObj = (GameObject)Instantiate(m_objBackScissor);
-                newObj.camera.rect = new Rect(
+                newObj.GetComponent<Camera>().rect = new Rect(
                     0
                  , 0 
                  , Screen.width * _fDesignResol_1 / Screen.width
@@ -78,7 +78,7 @@ public class CameraSetting : MonoBehaviour {
 
                 //라이트 사이드.
                 GameObject newObj2 = (GameObject)Instantiate(m_objBackScissor);
-                newObj2.camera.rect = new Rect(
+                newObj2.GetComponent<Camera>().rect = new Rect(
                     (Screen.width - Screen.width * _fDesignResol_1) / Screen.width
                  , 0
                  , Screen.width * _fDesignResol_1 / Screen.width
@@ -113,7 +113,7 @@ public class CameraSetting : MonoBehaviour {
             if (null != m_objBackScissor)
             {
                 GameObject newObj = (GameObject)Instantiate(m_objBackScissor);
-                newObj.camera.rect = new Rect(
+                newObj.GetComponent<Camera>().rect = new Rect(
                     0
                  , 0
                  , 1
@@ -128,7 +128,7 @@ public class CameraSetting : MonoBehaviour {
                 }
 
                 GameObject newObj2 = (GameObject)Instantiate(m_objBackScissor);
-                newObj2.camera.rect = new Rect(
+                newObj2.GetComponent<Camera>().rect = new Rect(
                     0
                  , (Screen.height - Screen.height * _fDesignResol_2) / Screen.height
                  , 1

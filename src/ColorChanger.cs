@@ -26,9 +26,9 @@ public class ColorChanger : Tween {
 
         // Reading renderer.material gives this renderer its own material copy, so other objects
         // sharing it are not recoloured.
-        if (this.renderer != null)
+        if (GetComponent<Renderer>() != null)
         {
-            material = this.renderer.material;
+            material = GetComponent<Renderer>().material;
         }
 
         if (graphic == null)

@@ -32,6 +32,7 @@ public class EveryplayMenuUI : MonoBehaviour
     private Action closeCallback = null;
     private bool isFaceCam;
     private bool isAutoRecord = false;
+    private bool isRecording = false;
 
     private void OnEnable()
     {
@@ -58,8 +59,9 @@ public class EveryplayMenuUI : MonoBehaviour
     }
 
     /// <summary>
-    /// When not recording, faceCamButton is made interactable and visible again, since
-    /// HandleRecordingStopped restores it only while the menu is enabled.
+    /// When not recording, faceCamButton is made interactable and visible again, and a recording
+    /// seen running counts as stopped, since HandleRecordingStopped runs only while the menu is
+    /// enabled.
     /// </summary>
     public void Show(Action callback = null)
     {
@@ -77,9 +79,14 @@ public class EveryplayMenuUI : MonoBehaviour
                 this.faceCamButton.interactable = true;
                 this.faceCamButton.gameObject.SetActive(true);
             }
+            if (this.isRecording)
+            {
+                EveryplayMenuUI.wasRecord = true;
+            }
         }
         else
         {
+            this.isRecording = true;
             if (this.recordImage != null)
             {
                 this.recordImage.sprite = this.stopSprite;
@@ -194,6 +201,7 @@ public class EveryplayMenuUI : MonoBehaviour
 
     private void HandleRecordingStarted()
     {
+        this.isRecording = true;
         if (this.recordImage != null)
         {
             this.recordImage.sprite = this.stopSprite;

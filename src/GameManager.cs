@@ -3,6 +3,7 @@ using UnityEngine.SocialPlatforms;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using GooglePlayGames;
@@ -237,7 +238,7 @@ public class GameManager : MonoBehaviour
             MD5Value.Instance.SetInt("gold", PlayerPrefs.GetInt("My Golds", 0));
         }
 
-		freeCoin = PlayerPrefs.GetString("Free Coins", UnbiasedTime.Instance.Now().ToString());
+		freeCoin = PlayerPrefs.GetString("Free Coins", UnbiasedTime.Instance.Now().ToString(CultureInfo.InvariantCulture));
 
         string coupons = PlayerPrefs.GetString("UsedCoupon", string.Empty);
         usedCoupon = coupons.Split(',');
@@ -339,7 +340,7 @@ public class GameManager : MonoBehaviour
 
     public bool CheckFreeGift()
     {
-        return (DateTime.Parse(freeCoin) <= UnbiasedTime.Instance.Now());
+        return (DateTime.Parse(freeCoin, CultureInfo.InvariantCulture) <= UnbiasedTime.Instance.Now());
     }
 
     public bool isTV {
@@ -358,7 +359,7 @@ public class GameManager : MonoBehaviour
 
     public string[] RemainFreeGift(bool isHour, string readyName = "READY")
     {
-        long ticks = DateTime.Parse(freeCoin).Ticks - UnbiasedTime.Instance.Now().Ticks;
+        long ticks = DateTime.Parse(freeCoin, CultureInfo.InvariantCulture).Ticks - UnbiasedTime.Instance.Now().Ticks;
         string[] result = null;
 
         if(ticks > 0)
@@ -394,7 +395,7 @@ public class GameManager : MonoBehaviour
         isGetFreeGold = false;
 
     	DateTime gift = UnbiasedTime.Instance.Now().AddMinutes(freeInterval);
-		freeCoin = gift.ToString();
+		freeCoin = gift.ToString(CultureInfo.InvariantCulture);
 		PlayerPrefs.SetString("Free Coins", freeCoin);
 		PlayerPrefs.Save();
 
@@ -554,7 +555,7 @@ public class GameManager : MonoBehaviour
 
                     GooglePlayGames.BasicApi.Achievement achieve = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement(ahcieveId);
 
-                    if (achieve != null && !achieve.IsRevealed && this.stageData[i].GetPercentage() < 100f)
+                    if (achieve != null && achieve.IsUnlocked && this.stageData[i].GetPercentage() < 100f)
                     {
                         isRestore = true;
                         this.stageData[i].SetLevel((int)(this.stageData[i].levelCount), false);
@@ -1254,6 +1255,7 @@ public class GameManager : MonoBehaviour
             MD5Value.Instance.SetInt("gold", load.currentCoin);
             PlayerPrefs.SetInt("My Golds", load.currentCoin);
             PlayerPrefs.SetInt("Current Animal", currentAnimal);
+            PlayerPrefs.SetInt("Current Stage", currentStage);
 
             foreach(AnimalData animal in animalData) {
                 if(load.animals.ContainsKey(animal.name)) {
@@ -1364,7 +1366,10 @@ public class GameManager : MonoBehaviour
             for(int i = 0; i < nonSku.Length; i ++) {
                 if(nonSku[i].Contains(animalName)) {
 
-                    this.animalData.Find(delegate(AnimalData a){ return a.iapSKU.getSKU().Equals(nonSku[i]); }).BuyAnimal();
+                    AnimalData animal = this.animalData.Find(delegate(AnimalData a){ return a.iapSKU != null && a.iapSKU.getSKU().Equals(nonSku[i]); });
+                    if(animal != null) {
+                        animal.BuyAnimal();
+                    }
 
                 } else if(!string.IsNullOrEmpty(NoADsSKU.getSKU()) && nonSku[i].Contains(NoADsSKU.getSKU())) {
                     SetNoADs();
@@ -1377,8 +1382,8 @@ public class GameManager : MonoBehaviour
         }
 
         if(consumeSku != null && consumeSku.Length > 0) {
+            iapManager.completeIAPCallback -= RestoreGoldResult;
             iapManager.completeIAPCallback += RestoreGoldResult;
-            iapManager.failedIAPCallback += RestoreGoldResult;
 
             this.iapManager.ConsumeProducts(consumeSku);
         }

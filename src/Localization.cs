@@ -54,9 +54,9 @@ public class Localization : MonoBehaviour {
 	
     public void SetLanguage(int index)
     {
-        if(null != localizeList && localizeList.Count > index)
+        if(null != localizeList && localizeList.Count > 0)
         {
-            selectLanguage = localizeList[index];
+            selectLanguage = localizeList.Count > index ? localizeList[index] : null;
 
             if (null != selectLanguage)
             {

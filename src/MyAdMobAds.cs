@@ -163,7 +163,9 @@ public class MyAdMobInterstitial : AdsInfo
 		{
 			if (callback != null)
 				callback(ResultCode.Success);
+			callback = null;
 
+			OnDestroy();
 			Init(false, false);
 		}
 	}
@@ -185,6 +187,7 @@ public class MyAdMobRewardedVideo : AdsInfo
 	private RewardBasedVideoAd rewardedVideo;
 	private AdRequest request;
 	private string adUnitId = string.Empty;
+	private bool isReward;
 
 	public enum ErrorCode
 	{
@@ -239,6 +242,7 @@ public class MyAdMobRewardedVideo : AdsInfo
 		if (rewardedVideo.IsLoaded())
 		{
 			callback = resultCallback;
+			isReward = false;
 			rewardedVideo.Show();
 		}
 		else
@@ -259,6 +263,7 @@ public class MyAdMobRewardedVideo : AdsInfo
 	private void HandleOnAdRewarded(object sender, Reward e)
 	{
 		Debug.Log("Rewarded : " + e.ToString());
+		isReward = true;
 	}
 
 	private void HandleOnAdClosed(object sender, System.EventArgs e)
@@ -266,8 +271,9 @@ public class MyAdMobRewardedVideo : AdsInfo
 		Debug.Log("ADs Closed");
 		if (callback != null)
 		{
-			Debug.Log("Callback -> Success");
-			callback(ResultCode.Success);
+			ResultCode result = isReward ? ResultCode.Success : ResultCode.Cancel;
+			Debug.Log("Callback -> " + result);
+			callback(result);
 		}
 		RewardedVideoLoad();
 	}

@@ -59,7 +59,8 @@ public class MyUnityADs : AdsInfo
 				Advertisement.Initialize(androidKey, false);
 		}
 
-		while (!Advertisement.IsReady(zoneID))
+		float limitTime = Time.realtimeSinceStartup + 5f;
+		while (!Advertisement.IsReady(zoneID) && Time.realtimeSinceStartup < limitTime)
 		{
 			yield return null;
 		}

@@ -212,6 +212,7 @@ public class TitleManager : MonoBehaviour
         if(openStageUI != null) {
             // The open-stage flag is consumed here so the panel is shown once per request.
             if(GameManager.Instance.isOpenStage) {
+                CancelADs();
                 openStageUI.Show(0, null);
                 GameManager.Instance.isOpenStage = false;
             }
@@ -934,6 +935,7 @@ public class TitleManager : MonoBehaviour
             coinValue = value;
             
         }
+        afterCoin = coinValue;
 
         // Runs even when no animation was needed, so the labels always end on coinValue.
         if (textCoins != null) {

@@ -122,6 +122,7 @@ public class Tween : MonoBehaviour
 
     void Complete()
     {
+        percentage = Mathf.Clamp01(percentage);
         Apply();
 
         isUpdate = false;

@@ -135,8 +135,6 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, inactive, list);
         }
 
-        public Camera camera { get { return GetComponent<Camera>(); } }
-
         public static GameObject Find(string name) { return Engine.Hierarchy().Find(go => go.activeInHierarchy && go.name == name); }
         public void SendMessage(string methodName, object value)
         {
@@ -165,8 +163,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
     }
 
     public class Behaviour : Component

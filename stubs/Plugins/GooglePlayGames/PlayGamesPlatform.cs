@@ -90,7 +90,7 @@ namespace GooglePlayGames
 			double progress;
 			if (!PlayGamesAccount.Load().Achievements.TryGetValue(id, out progress))
 				return null;
-			return new Achievement { IsRevealed = progress < 100 };
+			return new Achievement { IsUnlocked = progress >= 100 };
 		}
 
 		public void LoadAchievements(Action<IAchievement[]> callback)
@@ -189,6 +189,6 @@ namespace GooglePlayGames.BasicApi
 {
 	public class Achievement
 	{
-		public bool IsRevealed { get; set; }
+		public bool IsUnlocked { get; set; }
 	}
 }
