@@ -1255,7 +1255,6 @@ public class GameManager : MonoBehaviour
             MD5Value.Instance.SetInt("gold", load.currentCoin);
             PlayerPrefs.SetInt("My Golds", load.currentCoin);
             PlayerPrefs.SetInt("Current Animal", currentAnimal);
-            PlayerPrefs.SetInt("Current Stage", currentStage);
 
             foreach(AnimalData animal in animalData) {
                 if(load.animals.ContainsKey(animal.name)) {

@@ -8,7 +8,8 @@ using Object = UnityEngine.Object;
 
 public class FeatureTests : GameTest
 {
-    // Ends with a recording stopped while the menu was closed: Show brings the face-cam button back (issue 7).
+    // Ends with a recording stopped while the menu was closed: Show brings the face-cam button back (issue 7)
+    // and, in a new session, the share button (issue 14).
     [Fact]
     public void RecordingMenuStartsStopsSharesAndFaceCam()
     {
@@ -38,6 +39,14 @@ public class FeatureTests : GameTest
         Assert.Equal("rec_start", rec.recordImage.sprite.name);
         Assert.True(rec.autoRecordToggle.isOn);
         Assert.False(icon.activeSelf);
+
+        Program.ResetWorld();
+        Boot();
+        rec = Object.FindObjectOfType<TitleManager>().everyplayUI;
+        Run("click EveryplayButton", "click RecordButton", "click EveryplayCloseButton");
+        Everyplay.StopRecording();
+        Run("click EveryplayButton");
+        Assert.True(rec.shareButton.gameObject.activeSelf);
     }
 
     [Fact]

@@ -38,6 +38,12 @@ public class ServiceTests : GameTest
 
         AdsManager ads = AdsManager.Instance;
         var shown = new List<bool>();
+        GoogleMobileAds.Api.RewardBasedVideoAd.WatchToEnd = false;
+        ads.ShowVideoWithIndex(0, shown.Add);
+        GoogleMobileAds.Api.RewardBasedVideoAd.WatchToEnd = true;
+        ads.ShowVideoWithIndex(0, shown.Add);
+        Assert.Equal(new[] { false, true }, shown);
+        shown.Clear();
         string log = Log(() =>
         {
             for (int i = 0; i < 5; i++)
@@ -94,11 +100,14 @@ public class ServiceTests : GameTest
         Run("click RestoreButton");
         Assert.Equal(2, restoredADs);
         Assert.Equal(5000, gm.GetCoin());
+        GoogleIAB.AddPurchase("com.example.gold5000", "@AONEGCHOCOAPP");
+        Run("click RestoreButton");
+        Assert.Equal(10000, gm.GetCoin());
         var failed = new List<string>();
         gm.iapManager.failedIAPCallback += failed.Add;
         gm.iapManager.GetComponent<CustomGoogleIAB>().PurchaseItem("com.example.gold1000");
         Assert.Equal(new[] { "" }, failed);
-        Assert.Equal(5000, gm.GetCoin());
+        Assert.Equal(10000, gm.GetCoin());
 
         Program.ResetWorld();
         Application.platform = RuntimePlatform.IPhonePlayer;
@@ -141,6 +150,7 @@ public class ServiceTests : GameTest
         PlayerPrefs.SetInt("Stage Stage2 Level", 4);
         PlayerPrefs.SetInt("Animal Rabbit", 1);
         PlayerPrefs.SetInt("Current Animal", 2);
+        PlayerPrefs.SetInt("Current Stage", 1);
         Boot();
         Assert.Contains("ModalQuestion \"Save your progress to the cloud?\"", Run("click SaveButton", "show"));
         Run("click ModalButton2");
@@ -161,6 +171,7 @@ public class ServiceTests : GameTest
         Assert.Equal(2, gm.GetAnimalIndex());
         Assert.Equal(700, PlayerPrefs.GetInt("My Golds"));
         Assert.Equal(2, PlayerPrefs.GetInt("Current Animal"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Current Stage"));
         Assert.Equal(1, PlayerPrefs.GetInt("Animal Rabbit"));
         Assert.Equal(20, PlayerPrefs.GetInt("Stage Stage1 Level"));
         Assert.Equal("3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,3,2", PlayerPrefs.GetString("Stage Stage1 Status"));

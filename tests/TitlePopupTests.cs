@@ -1,5 +1,6 @@
 // Issue 6, jobs 7-13: free gift, coupons, animals, gacha, back key, settings, localization export/import.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -18,7 +19,10 @@ public class TitlePopupTests : GameTest
         Boot();
         CoinCollectUI collect = Object.FindObjectOfType<TitleManager>().freegoldUI;
         Assert.Contains("FreeGiftText \"READY\"", Run("show"));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Assert.Contains("SendNotification(1, 21600, Free Coins, Free gift time!!", Run("click FreeGiftButton"));
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Assert.Contains("CoinTotalText \"150 G\"", Run("show"));
         Assert.Contains("CoinTotalText \"100 G\"", Run("click Coin5", "show"));
         Assert.Equal(50, Coins());
@@ -29,6 +33,7 @@ public class TitlePopupTests : GameTest
         Assert.Equal("", Run("click FreeGiftButton"));
         Assert.False(collect.gameObject.activeSelf);
         string shown = Run("wait 0.1", "show");
+        CultureInfo.CurrentCulture = culture;
         Assert.Contains("FreeGiftText \"05:59:", shown);
         Assert.Contains("TimeRefreshText \"STAGE 1\"", shown);
         shown = Run("click TimeChangeButton", "click QuestButton", "show");

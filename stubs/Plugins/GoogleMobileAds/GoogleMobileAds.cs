@@ -1,5 +1,6 @@
 // Stand-in for Google Mobile Ads (AdMob): a loaded ad is ready; Show raises what a watched-and-closed ad raises;
-// banners remember whether they are shown and print it.
+// banners remember whether they are shown and print it. Only a test sets RewardBasedVideoAd.WatchToEnd to false,
+// for a video the player closes before its end (no reward).
 using System;
 
 namespace GoogleMobileAds.Api
@@ -118,6 +119,8 @@ namespace GoogleMobileAds.Api
 		static RewardBasedVideoAd instance;
 		bool loaded;
 
+		public static bool WatchToEnd = true;
+
 		public static RewardBasedVideoAd Instance
 		{
 			get
@@ -131,6 +134,7 @@ namespace GoogleMobileAds.Api
 		internal static void Reset()
 		{
 			instance = null;
+			WatchToEnd = true;
 		}
 
 		public event EventHandler<Reward> OnAdRewarded;
@@ -151,7 +155,7 @@ namespace GoogleMobileAds.Api
 			if (!loaded)
 				return;
 			loaded = false;
-			if (OnAdRewarded != null)
+			if (WatchToEnd && OnAdRewarded != null)
 				OnAdRewarded(this, new Reward());
 			if (OnAdClosed != null)
 				OnAdClosed(this, EventArgs.Empty);
