@@ -59,9 +59,8 @@ public class EveryplayMenuUI : MonoBehaviour
     }
 
     /// <summary>
-    /// When not recording, faceCamButton is made interactable and visible again, and a recording
-    /// seen running counts as stopped, since HandleRecordingStopped runs only while the menu is
-    /// enabled.
+    /// A recording seen running that has stopped while the menu was closed is handled here, since
+    /// HandleRecordingStopped is hooked only while the menu is enabled.
     /// </summary>
     public void Show(Action callback = null)
     {
@@ -74,14 +73,9 @@ public class EveryplayMenuUI : MonoBehaviour
             {
                 this.recordImage.sprite = this.recordSprite;
             }
-            if (this.faceCamButton != null)
-            {
-                this.faceCamButton.interactable = true;
-                this.faceCamButton.gameObject.SetActive(true);
-            }
             if (this.isRecording)
             {
-                EveryplayMenuUI.wasRecord = true;
+                this.HandleRecordingStopped();
             }
         }
         else
@@ -216,6 +210,7 @@ public class EveryplayMenuUI : MonoBehaviour
 
     private void HandleRecordingStopped()
     {
+        this.isRecording = false;
         if (this.recordImage != null)
         {
             this.recordImage.sprite = this.recordSprite;
