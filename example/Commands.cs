@@ -44,7 +44,7 @@ public static class Commands
 
     static GameObject Find(string name)
     {
-        GameObject go = StandIn.LiveObjects().Find(g => g.name == name && g.activeInHierarchy);
+        GameObject go = GameObject.Find(name);
         if (go == null)
             Console.WriteLine("No active object named " + name);
         return go;
@@ -71,9 +71,9 @@ public static class Commands
     {
         string[] parts = rest.Split(' ', 2);
         GameObject go = Find(parts[0]);
-        InputField field = go != null ? go.GetComponent<InputField>() : null;
         if (go == null)
             return;
+        InputField field = go.GetComponent<InputField>();
         if (field == null)
         {
             Console.WriteLine(parts[0] + " has no InputField");

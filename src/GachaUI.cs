@@ -18,10 +18,7 @@ public class GachaUI : MonoBehaviour
 
     public void Gacha()
     {
-        if (this.IsGacha || GameManager.Instance.GetCoin() < this.pay)
-            return;
-
-        if (!GameManager.Instance.SpendCoin(this.pay))
+        if (this.IsGacha || !GameManager.Instance.SpendCoin(this.pay))
             return;
 
         this.IsGacha = true;
