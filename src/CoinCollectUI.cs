@@ -32,8 +32,6 @@ public class CoinCollectUI : MonoBehaviour
     private bool isStartADs = false;
     private bool isInvoke = false;
 
-    private static Action<bool> sd;
-
     /// <summary>
     /// Skips the setup when ShowCollect has already set IsEnable. This keeps the layout from being
     /// built twice when ShowCollect activates the object.

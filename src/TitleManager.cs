@@ -81,11 +81,8 @@ public class TitleManager : MonoBehaviour
 
     public GameObject TestButton = null;
 
-    static System.Action<bool> rr = null;
     int selectedStage = -1;
 
-    static UnityEngine.Events.UnityAction rs = null;
-    static UnityEngine.Events.UnityAction rt = null;
     /// <summary>
     /// Subscribes in Awake so coin and stage changes raised before Start still reach this screen;
     /// OnDestroy removes the same handlers so the static GameManager events never call a destroyed
