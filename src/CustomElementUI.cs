@@ -124,7 +124,6 @@ public class ColorTintTextWithImage : ColorTintText
         set
         {
             this.isActive = value;
-            this.isActive = value;
             if (this.textUI != null)
             {
                 this.textUI.color = this.isActive ? this.activeTextColor : this.deactiveTextColor;

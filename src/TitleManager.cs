@@ -919,10 +919,8 @@ public class TitleManager : MonoBehaviour
                 afterCoin = (int)Mathf.Lerp(before, value, timer);
 
                 if(textCoins != null) {
-                    if (textCoins != null) {
-                        for(int f = 0 ; f < textCoins.Length ; f++) {
-                            textCoins[f].text = (afterCoin).ToString();
-                        }
+                    for(int f = 0 ; f < textCoins.Length ; f++) {
+                        textCoins[f].text = afterCoin.ToString();
                     }
                 }
 
@@ -937,7 +935,7 @@ public class TitleManager : MonoBehaviour
         // Runs even when no animation was needed, so the labels always end on coinValue.
         if (textCoins != null) {
             for(int f = 0 ; f < textCoins.Length ; f++) {
-                textCoins[f].text = (coinValue).ToString();
+                textCoins[f].text = coinValue.ToString();
             }
         }
         yield return null;

@@ -139,8 +139,6 @@ public class Tween : MonoBehaviour
             percentage = 0f;
         }
 
-        isUpdate = false;
-
         if (CompleteAction != null)
         {
             CompleteAction();
