@@ -104,9 +104,9 @@ public class AdsRandomBanner : MonoBehaviour
 			quitBanner.Hide();
 	}
 
-	public void NoADs(string produtID)
+	public void NoADs(string productID)
 	{
-		if (produtID == GameManager.Instance.NoADsSKU.getSKU())
+		if (productID == GameManager.Instance.NoADsSKU.getSKU())
 		{
 			HideBanner();
 			HidePauseBanner();

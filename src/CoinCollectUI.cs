@@ -97,8 +97,8 @@ public class CoinCollectUI : MonoBehaviour
                 {
                     // Each chosen cell is removed, so no two coins share a cell. With more coins
                     // than cells the grid empties and indexing fails.
-                    int[] tmp = MyUtils.SRandomNumbers(0, this.grid.Count, this.grid.Count);
-                    Vector2 randPos = this.grid[tmp[UnityEngine.Random.Range(0, tmp.Length)]];
+                    int[] randIndexes = MyUtils.SRandomNumbers(0, this.grid.Count, this.grid.Count);
+                    Vector2 randPos = this.grid[randIndexes[UnityEngine.Random.Range(0, randIndexes.Length)]];
                     this.grid.Remove(randPos);
                     this.coinValue += this.coinItem[i].coinValue;
                     this.coinItem[i].gameObject.SetActive(true);
@@ -118,8 +118,8 @@ public class CoinCollectUI : MonoBehaviour
         {
             // The ad fires after a tap count drawn from the middle of the range; e.g. with 8 coins
             // the offset is 2, so the count is 2 to 6 inclusive.
-            int randOffst = this.coinItem.Length / 4;
-            this.randAdsCoin = UnityEngine.Random.Range(randOffst, this.coinItem.Length - randOffst + 1);
+            int randOffset = this.coinItem.Length / 4;
+            this.randAdsCoin = UnityEngine.Random.Range(randOffset, this.coinItem.Length - randOffset + 1);
         }
 
         this.gameObject.SetActive(true);

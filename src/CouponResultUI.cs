@@ -125,7 +125,7 @@ public class CouponResultUI : MonoBehaviour
 
         if (this.info != null)
         {
-            this.info.RecieveItem();
+            this.info.ReceiveItem();
         }
 
         if (this.closeCallback != null)

@@ -547,13 +547,13 @@ public class GameManager : MonoBehaviour
             {
                 Debug.Log("Restore -> authenticated -> Android");
 
-                string ahcieveId = string.Empty;
+                string achieveId = string.Empty;
 
                 for (int i = 0; i < this.stageData.Count; ++i)
                 {
-                    ahcieveId = GetStageAchievementGoogle(i+1);
+                    achieveId = GetStageAchievementGoogle(i+1);
 
-                    GooglePlayGames.BasicApi.Achievement achieve = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement(ahcieveId);
+                    GooglePlayGames.BasicApi.Achievement achieve = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement(achieveId);
 
                     if (achieve != null && achieve.IsUnlocked && this.stageData[i].GetPercentage() < 100f)
                     {

@@ -11,7 +11,7 @@ public class MyInMobiInterstitialADs : AdsInfo
 		InMobiAndroidManager.onInterstitialLoadedEvent += LoadedEventHandler;
 		InMobiAndroidManager.onInterstitialFailedEvent += FailedEventHandler;
 		InMobiAndroidManager.onShowInterstitialScreenEvent += ShowEventHandler;
-		InMobiAndroidManager.onDismissInterstitialScreenEvent += DissmissEventHandler;
+		InMobiAndroidManager.onDismissInterstitialScreenEvent += DismissEventHandler;
 
 		InMobiAndroid.setLogLevel(InMobiLogLevel.DEBUG);
 
@@ -28,7 +28,7 @@ public class MyInMobiInterstitialADs : AdsInfo
 		InMobiAndroidManager.onInterstitialLoadedEvent -= LoadedEventHandler;
 		InMobiAndroidManager.onInterstitialFailedEvent -= FailedEventHandler;
 		InMobiAndroidManager.onShowInterstitialScreenEvent -= ShowEventHandler;
-		InMobiAndroidManager.onDismissInterstitialScreenEvent -= DissmissEventHandler;
+		InMobiAndroidManager.onDismissInterstitialScreenEvent -= DismissEventHandler;
 	}
 
     public override bool IsInitialize()
@@ -73,7 +73,7 @@ public class MyInMobiInterstitialADs : AdsInfo
 		Debug.Log("onShowInterstitialScreenEvent");
 	}
 
-	public void DissmissEventHandler()
+	public void DismissEventHandler()
 	{
 		Debug.Log("onDismissInterstitialScreenEvent");
 		InMobiAndroid.loadInterstitial(androidKey);

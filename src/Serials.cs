@@ -33,7 +33,7 @@ public class CouponInfo
     /// Grants each reward once. The serial is appended to a comma-separated list kept in
     /// PlayerPrefs, and the coupon is then marked unavailable.
     /// </summary>
-    public void RecieveItem()
+    public void ReceiveItem()
     {
         if (this.isAvailable && GameManager.Instance != null)
         {
@@ -57,9 +57,9 @@ public class CouponInfo
                 }
             }
 
-            string res = PlayerPrefs.GetString("UsedCoupon", String.Empty);
-            res += this.serial + ",";
-            PlayerPrefs.SetString("UsedCoupon", res);
+            string coupons = PlayerPrefs.GetString("UsedCoupon", String.Empty);
+            coupons += this.serial + ",";
+            PlayerPrefs.SetString("UsedCoupon", coupons);
             PlayerPrefs.Save();
             this.isAvailable = false;
         }

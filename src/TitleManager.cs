@@ -134,9 +134,9 @@ public class TitleManager : MonoBehaviour
             InitSelect();
         }
 
-        GoogleAnalyticsV4 google_analytice = GoogleAnalyticsV4.getInstance();
-        if (google_analytice != null) {
-            google_analytice.LogScreen("Title");
+        GoogleAnalyticsV4 ga = GoogleAnalyticsV4.getInstance();
+        if (ga != null) {
+            ga.LogScreen("Title");
         }
         
         InitUI();
@@ -257,8 +257,8 @@ public class TitleManager : MonoBehaviour
         // blocked by its own modal.
         if (!isQuitGame)
         {
-            var ins = ModalPanel.Instance();
-            if (ins.isModalView)
+            var modalPanel = ModalPanel.Instance();
+            if (modalPanel.isModalView)
             {
                 return;
             }
@@ -800,10 +800,10 @@ public class TitleManager : MonoBehaviour
             if (current != null)
             {
                 isOpenStage = current.isOpen();
-                StageData tmp = GameManager.Instance.GetStageData(stage - 1);
-                if (tmp != null)
+                StageData previous = GameManager.Instance.GetStageData(stage - 1);
+                if (previous != null)
                 {
-                    if (tmp.isClear())
+                    if (previous.isClear())
                     {
                         // After a cleared previous stage, the sprite shows play for an open stage
                         // and unlock for one still locked.
@@ -822,7 +822,7 @@ public class TitleManager : MonoBehaviour
                             }
                         }
                     }
-                    playButton.interactable = tmp.isClear();
+                    playButton.interactable = previous.isClear();
                 }
                 else
                 {
