@@ -558,7 +558,7 @@ public class GameManager : MonoBehaviour
                     if (achieve != null && achieve.IsUnlocked && this.stageData[i].GetPercentage() < 100f)
                     {
                         isRestore = true;
-                        this.stageData[i].SetLevel((int)(this.stageData[i].levelCount), false);
+                        this.stageData[i].SetLevel(this.stageData[i].levelCount, false);
 
                         for(int j = 0; j < this.stageData[i].level; j++)
                         {
