@@ -37,10 +37,6 @@ public class ColorChanger : Tween {
         }
     }
 
-    /// <summary>
-    /// percentage can pass 1 or drop below 0 on the last frame; Color.Lerp clamps it to the range
-    /// between the two colours.
-    /// </summary>
     void Apply(float percentage)
     {
         float p = Mathf.Lerp(0f, 1f, percentage);
