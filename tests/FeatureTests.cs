@@ -8,8 +8,8 @@ using Object = UnityEngine.Object;
 
 public class FeatureTests : GameTest
 {
-    // Ends with a recording stopped while the menu was closed: Show brings the face-cam button back (issue 7)
-    // and, in a new session, the share button (issue 14).
+    // Ends with a recording stopped while the menu was closed: Show brings the face-cam button back
+    // and, in a new session, the share button.
     [Fact]
     public void RecordingMenuStartsStopsSharesAndFaceCam()
     {

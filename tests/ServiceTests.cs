@@ -20,7 +20,7 @@ public class ServiceTests : GameTest
         return w.ToString();
     }
 
-    // Job 14 with issue 7's banner unit id per platform.
+    // With the banner unit id per platform.
     [Fact]
     public void AdsMediateVideosSkipInterstitialWithNoADsAndNoADsHidesBanners()
     {

@@ -1,4 +1,4 @@
-// Issue 6, jobs 7-13: free gift, coupons, animals, gacha, back key, settings, localization export/import.
+// Free gift, coupons, animals, gacha, back key, settings, localization export/import.
 using System;
 using System.Globalization;
 using System.IO;
